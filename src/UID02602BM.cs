@@ -225,11 +225,11 @@ namespace Ixlelin.UserPanel
                     {
                         if (IsOrderBy)
                         {
-                            this.objCondition.GreaterThan("OPT_CODE", _Entity.OPT_CODE);
+                            this.objCondition.GreaterThan("OPT_VALUE", _Entity.OPT_VALUE);
                         }
                         else
                         {
-                            this.objCondition.LessThan("OPT_CODE", _Entity.OPT_CODE);
+                            this.objCondition.LessThan("OPT_VALUE", _Entity.OPT_VALUE);
 
                         }
                     }
@@ -251,11 +251,11 @@ namespace Ixlelin.UserPanel
                 case "PREV": //주 파일의 이전 레코드 전시
                     if (IsOrderBy)
                     {
-                        this.objCondition.LessThan("OPT_CODE", _Entity.OPT_CODE);
+                        this.objCondition.LessThan("OPT_VALUE", _Entity.OPT_VALUE);
                     }
                     else
                     {
-                        this.objCondition.GreaterThan("OPT_CODE", _Entity.OPT_CODE);
+                        this.objCondition.GreaterThan("OPT_VALUE", _Entity.OPT_VALUE);
 
                     }
                     this.objRetrieveEntity.OrderBy("OPT_CODE", !IsOrderBy);

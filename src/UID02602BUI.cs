@@ -219,8 +219,8 @@ namespace Ixlelin.UserPanel
 				//To inform other transaction to read data
 				Trans.Commit();
 
-				// "NEXT" matches none of the branches in OnRetrieve, so only the panel A key
-				// drives the reload that fills the screen after the delete.
+				// "NEXT" from the deleted value fills the screen with the value after it, under
+				// the parent's option code.
 				OnRetrieve("NEXT");
 
 				_UID02602BV.ZZVIEW_STATUS_CODE = _UID02602BV.ZZEventStatus;
