@@ -15,7 +15,7 @@ public class RecordTests
 		Assert.Empty(screen.Exceptions);
 		Assert.Equal("Red", screen.Field("Txt_VARIABLE_LANG_NAME"));
 		Assert.Equal(new[] { "BLUE", "GREEN", "RED", "*YELLOW" }, screen.Grid);
-		Assert.Equal("lbl_COLOR_RED|4|ADMIN|1|", Screen.Query("SELECT LABEL_ID, ORDINAL, ZADD_USER, ZADD_DATE LIKE '20__-__-__ __:__:__', ZCHG_DATE FROM ZNOPTDTM WHERE OPT_VALUE = @p0", "YELLOW").Single());
+		Assert.Matches(@"^lbl_COLOR_RED\|4\|ADMIN\|\d{4}-\d\d-\d\d \d\d:\d\d:\d\d\|$", Screen.Query("SELECT LABEL_ID, ORDINAL, ZADD_USER, ZADD_DATE, ZCHG_DATE FROM ZNOPTDTM WHERE OPT_VALUE = @p0", "YELLOW").Single());
 	}
 
 	[Fact]
@@ -35,7 +35,7 @@ public class RecordTests
 		screen.Post("RETRIEVE:FIRST").Post("RETRIEVE", "UPDATE").Post("UPDATE", "VIEW", "", "Txt_ZNOPTDTM_LABEL_ID=lbl_COLOR_GREEN", "Txt_ZNOPTDTM_ORDINAL=9");
 		Assert.Empty(screen.Exceptions);
 		Assert.Equal("Green", screen.Field("Txt_VARIABLE_LANG_NAME"));
-		Assert.Equal("lbl_COLOR_GREEN|9|ADMIN|1|2026-01-05 09:00:00", Screen.Query("SELECT LABEL_ID, ORDINAL, ZCHG_USER, ZCHG_DATE LIKE '20__-__-__ __:__:__', ZADD_DATE FROM ZNOPTDTM WHERE OPT_VALUE = @p0", "BLUE").Single());
+		Assert.Matches(@"^lbl_COLOR_GREEN\|9\|ADMIN\|\d{4}-\d\d-\d\d \d\d:\d\d:\d\d\|2026-01-05 09:00:00$", Screen.Query("SELECT LABEL_ID, ORDINAL, ZCHG_USER, ZCHG_DATE, ZADD_DATE FROM ZNOPTDTM WHERE OPT_VALUE = @p0", "BLUE").Single());
 	}
 
 	[Fact]
