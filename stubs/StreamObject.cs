@@ -25,8 +25,7 @@ namespace Dot.StreamObject
 
 	public class Condition
 	{
-		List<string> terms = new List<string>();
-		List<object> values = new List<object>();
+		List<Tuple<string, string, object>> terms = new List<Tuple<string, string, object>>();
 		List<Condition> groups = new List<Condition>();
 
 		public void Equals(string column, object value) { Term(column, "=", value); }
@@ -42,23 +41,18 @@ namespace Dot.StreamObject
 			groups.Add(c);
 			return c;
 		}
-		void Term(string column, string op, object value)
-		{
-			terms.Add(column + "\n" + op);
-			values.Add(value);
-		}
+		void Term(string column, string op, object value) { terms.Add(Tuple.Create(column, op, value)); }
 
 		// Terms joined with AND, child groups ORed among themselves and ANDed to the terms;
 		// a term on a column that resolve() does not know is left out.
 		internal string Sql(Func<string, string> resolve, List<object> args)
 		{
 			List<string> and = new List<string>();
-			for (int i = 0; i < terms.Count; i++) {
-				string[] t = terms[i].Split('\n');
-				string column = resolve(t[0]);
+			foreach (Tuple<string, string, object> t in terms) {
+				string column = resolve(t.Item1);
 				if (column == null) continue;
-				args.Add(values[i]);
-				and.Add(column + " " + t[1] + " @p" + (args.Count - 1));
+				args.Add(t.Item3);
+				and.Add(column + " " + t.Item2 + " @p" + (args.Count - 1));
 			}
 			List<string> or = groups.Select(g => g.Sql(resolve, args)).Where(s => s != "").ToList();
 			if (or.Count > 0) and.Add("(" + string.Join(" OR ", or) + ")");
