@@ -93,7 +93,7 @@ namespace Ixlelin.Framework
 		public static string XRequest(string name)
 		{
 			HttpContext c = HttpContext.Current;
-			return c == null ? "" : c.Request.QueryString[name] ?? c.Request.Form[name] ?? "";
+			return c == null ? "" : UI.Html.Field(c, name) ?? "";
 		}
 		// Read from the program's App.config; System.Web's own configuration system has no site here.
 		public static string DbName()
