@@ -135,7 +135,7 @@ namespace Ixlelin.UserPanel
 
             QueryRows objQr = new QueryRows(this.Trans);
             objQr.CommandText = objZZQLite.SQLStatement;
-            objQr.Top = 10;
+            objQr.Top = objEventArgs.Top + 1;
             objQr.Open();
 
 

@@ -108,5 +108,11 @@ public class NavigationTests
 		Assert.Equal(new object[] { "BLUE", "GREEN", "RED" }, found.Rows.Select(r => r["OPT_VALUE"]));
 		screen.Open().Post("RETRIEVE:PICKUP", "VIEW", (string)found.Rows[1]["PK_DATA"]);
 		Assert.Equal("GREEN", screen.Value);
+
+		// A page size above ten reads every row up to one past the page.
+		for (int i = 0; i < 10; i++) Screen.Query("INSERT INTO ZNOPTDTM (OPT_CODE, OPT_VALUE) VALUES (@p0, @p1)", "COLOR", "V" + i);
+		args.Top = 15;
+		args.Data["V1"] = "";
+		Assert.Equal(13, model.Search(args, new UID02602BE()).Wxf.Rows.Count);
 	}
 }
