@@ -78,7 +78,7 @@ namespace Ixlelin.UserPanel
 					_XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "OPT_CODE";
 
 					_UID02602BV.ZZPanels["UID02602B", "lookup"] = _UID02602BV.ZZLookup;
-					_UID02602BV.ZZPanels["UID02602B", "column"] = _UID02602BV.ZZLookup;
+					_UID02602BV.ZZPanels["UID02602B", "column"] = _UID02602BV.ZZWebOption;
 				}
 			}
 			else if (cDefined_Code == "PICKUP")
