@@ -83,6 +83,7 @@ namespace Dot.StreamObject
 		SqliteConnection connection;
 		SqliteTransaction transaction;
 		internal Dictionary<string, object[]> Bound = new Dictionary<string, object[]>();
+		Dictionary<string, List<string>> keyColumns = new Dictionary<string, List<string>>();
 
 		public StreamContext(string dbName) { this.dbName = dbName; }
 		public bool Writeable { get; set; }
@@ -160,8 +161,10 @@ namespace Dot.StreamObject
 
 		internal List<string> KeyColumns(string table)
 		{
-			return Table("PRAGMA table_info(\"" + table.Replace("\"", "") + "\")")
-				.Where(c => c.getInteger("pk") > 0).OrderBy(c => c.getInteger("pk")).Select(c => c.getValue("name")).ToList();
+			if (!keyColumns.ContainsKey(table))
+				keyColumns[table] = Table("PRAGMA table_info(\"" + table.Replace("\"", "") + "\")")
+					.Where(c => c.getInteger("pk") > 0).OrderBy(c => c.getInteger("pk")).Select(c => c.getValue("name")).ToList();
+			return keyColumns[table];
 		}
 
 		public List<EntityObject> RetrieveEntitys(CriteriaRetrieve criteria)

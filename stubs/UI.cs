@@ -249,7 +249,6 @@ namespace Ixlelin.Framework.UI
 			QueryRows found = new QueryRows(Trans) { CommandText = query.SQLStatement };
 			found.Open();
 			ZZCOLUMN key = new ZZCOLUMN { Trans = Trans };
-			List<bool> isKey = query.AttributeMappings.Select(m => { key.getDefault(m.TableName, m.ColumnName); return key.PK_COLUMN_BIT; }).ToList();
 			rows.XDeclareStart();
 			query.AttributeMappings.ForEach(rows.XDeclare);
 			for (int n = 0; !found.EOF; n++, found.MoveNext()) {
@@ -260,7 +259,8 @@ namespace Ixlelin.Framework.UI
 				for (int i = 0; i < query.AttributeMappings.Count; i++) {
 					AttributeMapping m = query.AttributeMappings[i];
 					rows[m.Name] = found[i];
-					if (isKey[i]) pk.Add(ZZGeneral.Base64Encoder(m.ColumnName + "=" + found[i]));
+					key.getDefault(m.TableName, m.ColumnName);
+					if (key.PK_COLUMN_BIT) pk.Add(ZZGeneral.Base64Encoder(m.ColumnName + "=" + found[i]));
 				}
 				rows.PK_DATA = string.Join("|", pk);
 				rows.Update();
