@@ -311,7 +311,6 @@ namespace Ixlelin.UserPanel
 			_UID02602BV.OnInit(objHttpContext);
 
 			DbName = _UID02602BV.DbName;
-			DbName = _UID02602BV.DbName;
 			ZZEventArgs = _UID02602BV.ZZEventArgs;
 			ZZVIEW_STATUS_CODE = _UID02602BV.ZZVIEW_STATUS_CODE;
 			_UID02602BM.ZZLOGON_ID = _UID02602BV.ZZLOGON_ID;
@@ -348,7 +347,7 @@ namespace Ixlelin.UserPanel
 
 		private int _ORDINAL = 0;
 
-		public List<LogisticException> Exceptions = new System.Collections.Generic.List<LogisticException>();
+		public List<LogisticException> Exceptions = new List<LogisticException>();
 		//業務欄位
 		private String _DATA_ATVT_CODE = "";
 		/// <summary>
