@@ -53,8 +53,7 @@ namespace Ixlelin.UserPanel
             this._Setting.ZZLOGON_ID = this.ZZLOGON_ID;
             this._Setting.Trans = this.Trans;
         }
-        public UID02602BE Verify(                                  UID02602BE _Entity)
-
+        public UID02602BE Verify(UID02602BE _Entity)
         {
             _Entity.OPT_CODE = _Entity.OPT_CODE.Trim();
             _Entity.OPT_VALUE = _Entity.OPT_VALUE.Trim();
@@ -85,8 +84,7 @@ namespace Ixlelin.UserPanel
             return objNew;
         }
 
-        public UID02602BE Default(                                  UID02602BE _Entity)
-
+        public UID02602BE Default(UID02602BE _Entity)
         {
             _Entity.OPT_VALUE = objDefault.getDefault("OPT_VALUE", _Entity.OPT_VALUE);
             _Entity.LABEL_ID = objDefault.getDefault("LABEL_ID", _Entity.LABEL_ID);
@@ -189,8 +187,7 @@ namespace Ixlelin.UserPanel
 
             return _Entity;
         }
-        public UID02602BE Retrieves(                                XEventArgs objEventArgs, UID02602BE _Entity)
-
+        public UID02602BE Retrieves(XEventArgs objEventArgs, UID02602BE _Entity)
         {
             if (!this._DocsPermission.AccessRight("UID02602B", ZZLOGON_ID, "ACCESS"))
             {
@@ -429,8 +426,7 @@ namespace Ixlelin.UserPanel
             }
             return _Entity;
         }
-        public UID02602BE AddNew(                                  UID02602BE _Entity)
-
+        public UID02602BE AddNew(UID02602BE _Entity)
         {
             if (!this._DocsPermission.AccessRight("UID02602B", ZZLOGON_ID, "ADDNEW"))
             {
@@ -537,7 +533,7 @@ namespace Ixlelin.UserPanel
             return _Entity;
         }
 
-        public UID02602BE Update(                                  UID02602BE _Entity)
+        public UID02602BE Update(UID02602BE _Entity)
         {
             if (!this._DocsPermission.AccessRight("UID02602B", ZZLOGON_ID, "UPDATE"))
             {
@@ -655,8 +651,7 @@ namespace Ixlelin.UserPanel
             return _Entity;
         }
 
-        public UID02602BE Delete(                                  UID02602BE _Entity)
-
+        public UID02602BE Delete(UID02602BE _Entity)
         {
             if (!this._DocsPermission.AccessRight("UID02602B", ZZLOGON_ID, "DELETE"))
             {
