@@ -195,9 +195,7 @@ namespace Ixlelin.UserPanel
                 return _Entity;
             }
 
-            List<UID02602BE> objList = new List<UID02602BE>();
-
-            this.objRetrieveEntity = new CriteriaRetrieve((typeof(ZNOPTDTMEntity)));
+            this.objRetrieveEntity = new CriteriaRetrieve(typeof(ZNOPTDTMEntity));
             this.objRetrieveEntity.Top = objEventArgs.Top;
 
 
@@ -384,7 +382,7 @@ namespace Ixlelin.UserPanel
 
                 if (!Util.IsNullOrEmpty(_Entity.LABEL_ID))
                 {
-                    this.objRetrieveEntity = new CriteriaRetrieve((typeof(ZULABELMEntity)));
+                    this.objRetrieveEntity = new CriteriaRetrieve(typeof(ZULABELMEntity));
                     this.objRetrieveEntity.Top = 1;
 
 
@@ -457,7 +455,7 @@ namespace Ixlelin.UserPanel
                 return _Entity;
             }
 
-            _ZNOPTDTMEntity.ZADD_DATE = System.DateTime.Now;
+            _ZNOPTDTMEntity.ZADD_DATE = DateTime.Now;
             _ZNOPTDTMEntity.ZADD_USER = this.ZZLOGON_ID;
             // Data Permission
             this._DataPermission.TABLE_NAME = "ZNOPTDTM";
@@ -495,7 +493,7 @@ namespace Ixlelin.UserPanel
             ZZTrace.Debug(ZFILE_NAME, "_Entity.LABEL_ID=" + _Entity.LABEL_ID);
             if (!Util.IsNullOrEmpty(_Entity.LABEL_ID))
             {
-                this.objRetrieveEntity = new CriteriaRetrieve((typeof(ZULABELMEntity)));
+                this.objRetrieveEntity = new CriteriaRetrieve(typeof(ZULABELMEntity));
                 this.objRetrieveEntity.Top = 1;
 
 
@@ -560,7 +558,7 @@ namespace Ixlelin.UserPanel
                 return _Entity;
             }
 
-            this.objRetrieveEntity = new CriteriaRetrieve((typeof(ZNOPTDTMEntity)));
+            this.objRetrieveEntity = new CriteriaRetrieve(typeof(ZNOPTDTMEntity));
 
 
             this.objCondition = this.objRetrieveEntity.NewCondition();
@@ -576,7 +574,7 @@ namespace Ixlelin.UserPanel
                 ZNOPTDTMEntity _ZNOPTDTMEntity = (ZNOPTDTMEntity)objEntityObject;
                 if (_ZNOPTDTMEntity.Verified)
                 {
-                    _ZNOPTDTMEntity.ZCHG_DATE = System.DateTime.Now;
+                    _ZNOPTDTMEntity.ZCHG_DATE = DateTime.Now;
                     _ZNOPTDTMEntity.ZCHG_USER = this.ZZLOGON_ID;
 
                     _ZNOPTDTMEntity.OPT_CODE = _Entity.OPT_CODE;
@@ -589,7 +587,7 @@ namespace Ixlelin.UserPanel
                     ZZTrace.Debug(ZFILE_NAME, "_Entity.LABEL_ID=" + _Entity.LABEL_ID);
                     if (!Util.IsNullOrEmpty(_Entity.LABEL_ID))
                     {
-                        this.objRetrieveEntity = new CriteriaRetrieve((typeof(ZULABELMEntity)));
+                        this.objRetrieveEntity = new CriteriaRetrieve(typeof(ZULABELMEntity));
                         this.objRetrieveEntity.Top = 1;
 
 
@@ -672,7 +670,7 @@ namespace Ixlelin.UserPanel
                 return _Entity;
             }
 
-            this.objRetrieveEntity = new CriteriaRetrieve((typeof(ZNOPTDTMEntity)));
+            this.objRetrieveEntity = new CriteriaRetrieve(typeof(ZNOPTDTMEntity));
 
 
             this.objCondition = this.objRetrieveEntity.NewCondition();
